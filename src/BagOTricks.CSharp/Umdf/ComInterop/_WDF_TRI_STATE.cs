@@ -1,0 +1,9 @@
+namespace Umdf.ComInterop
+{
+    public enum _WDF_TRI_STATE
+    {
+        WdfUseDefault,
+        WdfFalse,
+        WdfTrue,
+    }
+}

@@ -1,0 +1,10 @@
+using Umdf.SideShow.Events;
+
+namespace Umdf.SideShow
+{
+    public interface ISideShowDevice
+    {
+        bool Enabled { get; set; }
+        void PostEvent(SideShowEvent e);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Umdf.SideShow.Properties
+{
+    public enum SideShowColorType
+    {
+        Color,
+        Greyscale,
+        BlackAndWhite
+    }
+}

@@ -1,0 +1,8 @@
+namespace Umdf.SideShow.Properties
+{
+    public enum SideShowScreenType
+    {
+        Bitmap,
+        Text
+    }
+}

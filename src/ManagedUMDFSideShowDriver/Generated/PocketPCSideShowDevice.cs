@@ -1,0 +1,9 @@
+using Umdf.ComInterop;
+
+namespace Umdf.SideShow.PocketPC
+{
+    public class PocketPCSideShowDevice :
+        SideShowDevice<PocketPCSideShowDriver>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Umdf.SideShow.Scf.ObjectModel;
+
+#pragma warning disable 1591
+
+namespace Umdf.SideShow.Scf.ObjectModel
+{
+    public class ScfBreak : ScfObject
+    {
+    }
+}
