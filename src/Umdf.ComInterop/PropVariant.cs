@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace Umdf.ComInterop
+{
+    [StructLayout(LayoutKind.Sequential)]
+    public struct PropVariant
+    {
+        public short vt;
+    }
+}

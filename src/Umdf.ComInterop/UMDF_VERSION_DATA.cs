@@ -1,0 +1,9 @@
+using System.Runtime.InteropServices;
+
+namespace Umdf.ComInterop
+{
+    [StructLayout(LayoutKind.Sequential)]
+    public struct UMDF_VERSION_DATA
+    {
+    }
+}

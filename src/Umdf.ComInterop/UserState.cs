@@ -1,0 +1,7 @@
+namespace Umdf.ComInterop
+{
+    public enum UserState
+    {
+        Available = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Umdf.ComInterop
+{
+    public enum _WDF_EVENT_TYPE
+    {
+        WdfEventBroadcast = 1
+    }
+}

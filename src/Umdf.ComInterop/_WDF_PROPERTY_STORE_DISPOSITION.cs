@@ -1,0 +1,6 @@
+namespace Umdf.ComInterop
+{
+    public enum _WDF_PROPERTY_STORE_DISPOSITION
+    {
+    }
+}
