@@ -1,7 +1,8 @@
 // Stand-in for Windows' SideShow class extension, the COM object that the
 // SideShow platform talks to and that calls the driver's ISideShowDriver
 // methods. It can't be had outside Windows: this one keeps the device and the
-// driver it is handed, so that the host's stand-in can reach the driver.
+// driver it is handed and makes itself known to the device's stand-in
+// (WdfDevice), so that what plays Windows' part can reach the driver.
 using System;
 using System.Runtime.InteropServices;
 
@@ -16,14 +17,6 @@ namespace Umdf.ComInterop
         private IntPtr _driverUnknown;
         private IWDFDevice _device;
         private ISideShowDriver _driver;
-
-        /// <summary>
-        /// Gets the device handed in by Initialize, or null.
-        /// </summary>
-        public IWDFDevice Device
-        {
-            get { return _device; }
-        }
 
         /// <summary>
         /// Gets the driver handed in by Initialize, or null.
@@ -42,6 +35,11 @@ namespace Umdf.ComInterop
             _driverUnknown = pSideShowDriverUnknown;
             _device = (IWDFDevice)Marshal.GetObjectForIUnknown(pWdfDeviceUnknown);
             _driver = (ISideShowDriver)Marshal.GetObjectForIUnknown(pSideShowDriverUnknown);
+            WdfDevice host = _device as WdfDevice;
+            if (host != null)
+            {
+                host.ClassExtension = this;
+            }
         }
 
         /// <summary>
@@ -53,6 +51,11 @@ namespace Umdf.ComInterop
             {
                 Marshal.Release(_deviceUnknown);
                 Marshal.Release(_driverUnknown);
+            }
+            WdfDevice host = _device as WdfDevice;
+            if (host != null)
+            {
+                host.ClassExtension = null;
             }
             _deviceUnknown = IntPtr.Zero;
             _driverUnknown = IntPtr.Zero;

@@ -170,7 +170,7 @@ namespace Umdf.SideShow
             get { return !(_device.GetPnpState(_WDF_PNP_STATE.WdfPnpStateDisabled) == _WDF_TRI_STATE.WdfTrue); }
             set
             {
-                _WDF_TRI_STATE disabled = value ? _WDF_TRI_STATE.WdfTrue : _WDF_TRI_STATE.WdfUseDefault;
+                _WDF_TRI_STATE disabled = value ? _WDF_TRI_STATE.WdfUseDefault : _WDF_TRI_STATE.WdfTrue;
                 _device.SetPnpState(_WDF_PNP_STATE.WdfPnpStateDisabled, disabled);
                 _device.SetPnpState(_WDF_PNP_STATE.WdfPnpStateDontDisplayInUI, disabled);
             }

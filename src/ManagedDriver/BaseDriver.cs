@@ -31,6 +31,7 @@ namespace Umdf.SideShow
         {
             // Create Device Object.
             _device = new T();
+            _device.Initialize(pWdfDeviceInit);
 
             IWDFDevice devices;
             pWdfDriver.CreateDevice(pWdfDeviceInit, _device, out devices);
