@@ -25,6 +25,33 @@ namespace Umdf.SideShow.Tests
     public class DriverCollection
     {
         public const string Name = "Driver on TCP port 14000";
+
+        /// <summary>
+        /// Starts the driver as the example does, once the last test's connections
+        /// have let go of the port (Linux binds no port that a socket still holds).
+        /// </summary>
+        public static Host StartHost()
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (true)
+            {
+                TcpListener probe = new TcpListener(IPAddress.Any, 14000);
+                try
+                {
+                    probe.Start();
+                    probe.Stop();
+                    break;
+                }
+                catch (SocketException)
+                {
+                    Assert.True(DateTime.Now < end, "port 14000 stays in use");
+                    System.Threading.Thread.Sleep(20);
+                }
+            }
+            Host host = new Host();
+            host.Start();
+            return host;
+        }
     }
 
     /// <summary>
@@ -38,7 +65,7 @@ namespace Umdf.SideShow.Tests
         static readonly Guid Mail = new Guid("11111111-2222-3333-4444-555555555555");
         static readonly Guid Calendar = new Guid("66666666-7777-8888-9999-000000000000");
 
-        Host _host = new Host();
+        Host _host = DriverCollection.StartHost();
         bool _stopped;
         ISideShowDriver _windows;
         WindowsSideShow _sideShow;
@@ -46,7 +73,6 @@ namespace Umdf.SideShow.Tests
 
         public DriverTests()
         {
-            _host.Start();
             _windows = _host.SideShowDriver;
             _sideShow = new WindowsSideShow(_windows);
             _driver = (PocketPCSideShowDriver)_windows;

@@ -141,7 +141,8 @@ namespace Umdf.SideShow.PocketPC
         private void ConnectionClosed(object sender, EventArgs e)
         {
             //Allow new connections for this device
-            _listener.BeginAcceptTcpClient(new AsyncCallback(this.AcceptTcpClientCallback), null);
+            if (_listener.Server.IsBound)
+                _listener.BeginAcceptTcpClient(new AsyncCallback(this.AcceptTcpClientCallback), null);
         }
 
         /// <summary>

@@ -611,6 +611,10 @@ namespace Umdf.SideShow
         {
             lock (_lockObject)
             {
+                foreach (SideShowApplication application in _applications)
+                {
+                    OnRemoveApplication(application);
+                }
                 _applications.Clear();
             }
         }

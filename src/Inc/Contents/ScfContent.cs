@@ -55,6 +55,8 @@ namespace Umdf.SideShow.Scf.Contents
 
             _scfDocument = new ScfDocument();
             _scfDocument.DeserializeObject(reader);
+            _rawXmlDoc = new XmlDocument();
+            _rawXmlDoc.LoadXml(reader.ReadString());
         }
 
         protected internal override void SerializeObject(BinaryWriter writer)
@@ -62,6 +64,7 @@ namespace Umdf.SideShow.Scf.Contents
             base.SerializeObject(writer);
 
             ScfDocument.SerializeObject(writer);
+            writer.Write(_rawXmlDoc.OuterXml);
         }
 
         // Data

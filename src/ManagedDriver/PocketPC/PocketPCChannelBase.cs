@@ -13,6 +13,7 @@ namespace Umdf.SideShow.PocketPC
         byte[] _buffer = new byte[BufferSize];
         TcpClient _client;
         NetworkStream _ns;
+        object _sendLock = new object();
 
         public event EventHandler<DataReceivedEventArgs> DataReceived;
         public event EventHandler Closed;
@@ -71,7 +72,10 @@ namespace Umdf.SideShow.PocketPC
         /// </summary>
         public void Close()
         {
-            _client.Close();
+            lock (_sendLock)
+            {
+                _client.Close();
+            }
         }
 
         /// <summary>
@@ -80,11 +84,20 @@ namespace Umdf.SideShow.PocketPC
         /// <param name="buf">A buffer that contains the data to be transmitted. </param>
         public void Send(byte[] buf)
         {
-            // If the host is connected, ...
-            if (_client.Connected)
+            lock (_sendLock)
             {
-                // .. Send it data.
-                _ns.Write(buf, 0, buf.Length);
+                // If the host is connected, ...
+                if (_client.Connected)
+                {
+                    // .. Send it data.
+                    try
+                    {
+                        _ns.Write(buf, 0, buf.Length);
+                    }
+                    catch (IOException) // if the connection was lost, the reading ends it.
+                    {
+                    }
+                }
             }
         }
 
@@ -127,6 +140,9 @@ namespace Umdf.SideShow.PocketPC
                 {
                     Close();
                     OnClosed();
+                }
+                catch (ObjectDisposedException) // if the connection was closed here.
+                {
                 }
             }
         }

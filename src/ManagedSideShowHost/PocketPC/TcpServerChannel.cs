@@ -30,15 +30,18 @@ namespace Umdf.SideShow.PocketPC
             {
                 using (BinaryReader reader = new BinaryReader(stream))
                 {
-                    Guid message = new Guid(reader.ReadBytes(ChannelMessages.Initialize.ToByteArray().Length));
-                    if (message == ChannelMessages.PostEvent)
+                    while (stream.Position < stream.Length)
                     {
-                        string typeName = reader.ReadString();
-                        Type eventType = Type.GetType(typeName);
-                        if (eventType != null && typeof(SideShowEvent).IsAssignableFrom(eventType))
+                        Guid message = new Guid(reader.ReadBytes(ChannelMessages.Initialize.ToByteArray().Length));
+                        if (message == ChannelMessages.PostEvent)
                         {
-                            SideShowEvent evt = (SideShowEvent)Activator.CreateInstance(eventType, reader);
-                            _callback.PostEvent(evt);
+                            string typeName = reader.ReadString();
+                            Type eventType = Type.GetType(typeName);
+                            if (eventType != null && typeof(SideShowEvent).IsAssignableFrom(eventType))
+                            {
+                                SideShowEvent evt = (SideShowEvent)Activator.CreateInstance(eventType, reader);
+                                _callback.PostEvent(evt);
+                            }
                         }
                     }
                 }

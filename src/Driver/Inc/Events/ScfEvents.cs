@@ -83,6 +83,11 @@ namespace Umdf.SideShow.Scf.Events
         uint _menuPage;
         uint _menuItemId;
 
+        public ScfContextMenuEvent(BinaryReader reader)
+        {
+            DeserializeObject(reader);
+        }
+
         public ScfContextMenuEvent(Guid applicationId, Guid endpointId,
             uint previousPage, uint targetPage, uint previousItemId, uint menuPage, uint menuItemId) :
             base(applicationId, endpointId, 3, previousPage, targetPage)
@@ -119,6 +124,22 @@ namespace Umdf.SideShow.Scf.Events
         {
             base.WriteEventData(s);
             BinaryWriter writer = new BinaryWriter(s);
+            writer.Write(_previousItemId);
+            writer.Write(_menuPage);
+            writer.Write(_menuItemId);
+        }
+
+        protected internal override void DeserializeObject(BinaryReader reader)
+        {
+            base.DeserializeObject(reader);
+            _previousItemId = reader.ReadUInt32();
+            _menuPage = reader.ReadUInt32();
+            _menuItemId = reader.ReadUInt32();
+        }
+
+        protected internal override void SerializeObject(BinaryWriter writer)
+        {
+            base.SerializeObject(writer);
             writer.Write(_previousItemId);
             writer.Write(_menuPage);
             writer.Write(_menuItemId);
