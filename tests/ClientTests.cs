@@ -23,9 +23,9 @@ namespace Umdf.SideShow.Tests
     [Collection(DriverCollection.Name)]
     public class ClientTests : IDisposable
     {
-        static readonly Guid Scf = SideShowEndpoint.ScfFormatId;
-        static readonly Guid Mail = new Guid("11111111-2222-3333-4444-555555555555");
-        static readonly Guid Calendar = new Guid("66666666-7777-8888-9999-000000000000");
+        static readonly Guid Scf = DriverTests.Scf;
+        static readonly Guid Mail = DriverTests.Mail;
+        static readonly Guid Calendar = DriverTests.Calendar;
 
         Host _host = DriverCollection.StartHost();
         bool _stopped;

@@ -61,9 +61,9 @@ namespace Umdf.SideShow.Tests
     [Collection(DriverCollection.Name)]
     public class DriverTests : IDisposable
     {
-        static readonly Guid Scf = SideShowEndpoint.ScfFormatId;
-        static readonly Guid Mail = new Guid("11111111-2222-3333-4444-555555555555");
-        static readonly Guid Calendar = new Guid("66666666-7777-8888-9999-000000000000");
+        internal static readonly Guid Scf = SideShowEndpoint.ScfFormatId;
+        internal static readonly Guid Mail = new Guid("11111111-2222-3333-4444-555555555555");
+        internal static readonly Guid Calendar = new Guid("66666666-7777-8888-9999-000000000000");
 
         Host _host = DriverCollection.StartHost();
         bool _stopped;
