@@ -102,6 +102,11 @@ namespace Umdf.SideShow.Example
 
             IPAddress address = Array.Find(Dns.GetHostAddresses(hostName),
                 delegate(IPAddress a) { return a.AddressFamily == AddressFamily.InterNetwork; });
+            if (address == null)
+            {
+                Console.Error.WriteLine("{0} has no IPv4 address", hostName);
+                Environment.Exit(1);
+            }
             manager.Connect(address, port);
             Console.WriteLine("connected to {0}:{1}, saving content into {2}", address, port, folder);
 

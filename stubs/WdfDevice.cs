@@ -161,7 +161,7 @@ namespace Umdf.ComInterop
         /// <summary>Not supported by the stand-in.</summary>
         public void GetDriver(out IWDFDriver ppWdfDriver) { throw new NotSupportedException(); }
         /// <summary>Not supported by the stand-in.</summary>
-        public void RetrieveDeviceInstanceId(string Buffer, ref uint pdwSizeInChars) { throw new NotSupportedException(); }
+        public void RetrieveDeviceInstanceId(System.Text.StringBuilder Buffer, ref uint pdwSizeInChars) { throw new NotSupportedException(); }
         /// <summary>Not supported by the stand-in.</summary>
         public void GetDefaultIoTarget(out IWDFIoTarget ppWdfIoTarget) { throw new NotSupportedException(); }
         /// <summary>Not supported by the stand-in.</summary>
@@ -173,7 +173,7 @@ namespace Umdf.ComInterop
         /// <summary>Not supported by the stand-in.</summary>
         public void AssignDeviceInterfaceState(ref Guid pDeviceInterfaceGuid, string pReferenceString, int Enable) { throw new NotSupportedException(); }
         /// <summary>Not supported by the stand-in.</summary>
-        public void RetrieveDeviceName(string pDeviceName, ref uint pdwDeviceNameLength) { throw new NotSupportedException(); }
+        public void RetrieveDeviceName(System.Text.StringBuilder pDeviceName, ref uint pdwDeviceNameLength) { throw new NotSupportedException(); }
         /// <summary>Not supported by the stand-in.</summary>
         public void ConfigureRequestDispatching(IWDFIoQueue pQueue, _WDF_REQUEST_TYPE RequestType, int Forward) { throw new NotSupportedException(); }
         /// <summary>Not supported by the stand-in.</summary>

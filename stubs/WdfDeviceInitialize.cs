@@ -52,7 +52,7 @@ namespace Umdf.ComInterop
         /// <summary>Not supported by the stand-in.</summary>
         public void AutoForwardCreateCleanupClose(_WDF_TRI_STATE State) { throw new NotSupportedException(); }
         /// <summary>Not supported by the stand-in.</summary>
-        public void RetrieveDeviceInstanceId(string Buffer, ref uint pdwSizeInChars) { throw new NotSupportedException(); }
+        public void RetrieveDeviceInstanceId(System.Text.StringBuilder Buffer, ref uint pdwSizeInChars) { throw new NotSupportedException(); }
         /// <summary>Not supported by the stand-in.</summary>
         public void SetPnpCapability(_WDF_PNP_CAPABILITY Capability, _WDF_TRI_STATE Value) { throw new NotSupportedException(); }
         /// <summary>Not supported by the stand-in.</summary>

@@ -93,6 +93,7 @@ namespace Umdf.SideShow.Tests
             WaitFor(delegate { return listChanged == 1; });
             Assert.Equal("Mail", _client.Applications[Mail].Name);
             Assert.Equal(16, _client.Applications[Mail].SmallIcon.Width);
+            _client.Applications[Mail].AddNotification(new SideShowNotification(1, DateTime.Now, "New mail", "From Ann", null));
             Assert.Equal("3 new mails", ((GlanceContent)endpoint.GetContent(0)).Text);
             Assert.Equal("Sure?", ((Umdf.SideShow.Scf.Contents.ScfContent)endpoint.GetContent(1)).ScfDocument.Body.Title);
         }

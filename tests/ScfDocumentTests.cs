@@ -14,7 +14,7 @@ namespace Umdf.SideShow.Tests
         public const string ContentPage =
             "<body xmlns='http://schemas.microsoft.com/sideshow/2006/scf'>" +
             "<content id='1' title='Home' bg='2' bgfit='t' menuid='3'>" +
-            "<txt align='c' wrap='1' clr='FF0000'>Plain <em>bold</em>then <clr rgb='00FF00'>green</clr><br/>next</txt>" +
+            "<txt align='c' wrap='1' clr='FF0000'>Plain <em>bold <clr rgb='0000FF'>blue</clr></em>then <clr rgb='00FF00'>green</clr><br/>next</txt>" +
             "<img id='4' align='r' fit='screen' alt='picture'/>" +
             "<btn key='back' target='5'/>" +
             "<br/>" +
@@ -58,16 +58,20 @@ namespace Umdf.SideShow.Tests
             Assert.True(text.Wrap);
             Assert.Equal("Plain ", text.Text[0].Text);
             Assert.False(text.Text[0].Emphasized);
-            Assert.Equal("bold", text.Text[1].Text);
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), text.Text[0].Color.ToArgb());
+            Assert.Equal("bold ", text.Text[1].Text);
             Assert.True(text.Text[1].Emphasized);
-            Assert.Equal("then ", text.Text[2].Text);
-            Assert.False(text.Text[2].Emphasized);
-            Assert.Equal("green", text.Text[3].Text);
-            Assert.Equal(0x00FF00, text.Text[3].Color.ToArgb() & 0xFFFFFF);
+            Assert.Equal("blue", text.Text[2].Text);
+            Assert.True(text.Text[2].Emphasized);
+            Assert.Equal("then ", text.Text[3].Text);
+            Assert.False(text.Text[3].Emphasized);
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), text.Text[3].Color.ToArgb());
+            Assert.Equal("green", text.Text[4].Text);
+            Assert.Equal(System.Drawing.Color.Lime.ToArgb(), text.Text[4].Color.ToArgb());
             Assert.Contains(text.Text, delegate(ScfTextData d) { return d.LineBreak; });
             ScfTextData last = text.Text[text.Text.Count - 1];
             Assert.Equal("next", last.Text);
-            Assert.Equal(0xFF0000, last.Color.ToArgb() & 0xFFFFFF);
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), last.Color.ToArgb());
 
             ScfImage image = Assert.IsType<ScfImage>(content.Children[1]);
             Assert.Equal(4u, image.Id);

@@ -159,6 +159,7 @@ namespace Umdf.SideShow
                 Guid n = e.Id;
                 _device.PostEvent(ref n, _WDF_EVENT_TYPE.WdfEventBroadcast,
                         pEvent, (uint)eventSize);
+                Marshal.FreeCoTaskMem(pEvent);
             }
         }
 

@@ -29,6 +29,7 @@ namespace Umdf.SideShow
         public SideShowApplication(BinaryReader reader)
         {
             DeserializeObject(reader);
+            _notifications = new List<SideShowNotification>();
         }
 
         /// <summary>
@@ -137,24 +138,24 @@ namespace Umdf.SideShow
 
             using (MemoryStream largeIconStream = new MemoryStream())
             {
-                Bitmap largeIcon = new Bitmap(_largeIcon);
-                largeIcon.Save(largeIconStream, _largeIcon.RawFormat);
+                using (Bitmap largeIcon = new Bitmap(_largeIcon))
+                    largeIcon.Save(largeIconStream, _largeIcon.RawFormat);
                 byte[] buffer = largeIconStream.ToArray();
                 writer.Write(buffer.Length);
                 writer.Write(buffer);
             }
             using (MemoryStream mediumIconStream = new MemoryStream())
             {
-                Bitmap mediumIcon = new Bitmap(_mediumIcon);
-                mediumIcon.Save(mediumIconStream, _mediumIcon.RawFormat);
+                using (Bitmap mediumIcon = new Bitmap(_mediumIcon))
+                    mediumIcon.Save(mediumIconStream, _mediumIcon.RawFormat);
                 byte[] buffer = mediumIconStream.ToArray();
                 writer.Write(buffer.Length);
                 writer.Write(buffer);
             }
             using (MemoryStream smallIconStream = new MemoryStream())
             {
-                Bitmap smallIcon = new Bitmap(_smallIcon);
-                smallIcon.Save(smallIconStream, _smallIcon.RawFormat);
+                using (Bitmap smallIcon = new Bitmap(_smallIcon))
+                    smallIcon.Save(smallIconStream, _smallIcon.RawFormat);
                 byte[] buffer = smallIconStream.ToArray();
                 writer.Write(buffer.Length);
                 writer.Write(buffer);
@@ -180,24 +181,15 @@ namespace Umdf.SideShow
             // Load large icon
             int numBytes = reader.ReadInt32();
             byte[] buffer = reader.ReadBytes(numBytes);
-            using (MemoryStream imageStream = new MemoryStream(buffer))
-            {
-                _largeIcon = new Bitmap(imageStream);
-            }
+            _largeIcon = new Bitmap(new MemoryStream(buffer)); // GDI+ reads the stream for as long as the bitmap lives.
             // Load medium icon
             numBytes = reader.ReadInt32();
             buffer = reader.ReadBytes(numBytes);
-            using (MemoryStream imageStream = new MemoryStream(buffer))
-            {
-                _mediumIcon = new Bitmap(imageStream);
-            }
+            _mediumIcon = new Bitmap(new MemoryStream(buffer));
             // Load small icon
             numBytes = reader.ReadInt32();
             buffer = reader.ReadBytes(numBytes);
-            using (MemoryStream imageStream = new MemoryStream(buffer))
-            {
-                _smallIcon = new Bitmap(imageStream);
-            }
+            _smallIcon = new Bitmap(new MemoryStream(buffer));
 
             _cachePolicy = (CachePolicy)reader.ReadInt32();
             _onlineOnly = reader.ReadBoolean();

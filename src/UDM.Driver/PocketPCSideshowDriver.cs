@@ -121,9 +121,15 @@ namespace Umdf.SideShow.PocketPC
 
                     this.SendApplicationList();
                 }
+                catch (ObjectDisposedException)
+                {
+                    //the listener was stopped
+                }
                 catch
                 {
-                    //ignore all errors here
+                    //ignore all other errors here, but without an open channel wait for the next connection
+                    if (_channel == null || !_channel.Connected)
+                        this.ConnectionClosed(this, EventArgs.Empty);
                 }
             }
         }

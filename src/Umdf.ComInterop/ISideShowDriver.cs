@@ -76,7 +76,7 @@ namespace Umdf.ComInterop
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         void OnSetApplicationOrder(
-            [In] Guid[] pApplicationIds,
+            [In] [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] Guid[] pApplicationIds,
             [In] uint cApplicationIds);
 
         [MethodImpl(MethodImplOptions.InternalCall)]

@@ -43,7 +43,7 @@ namespace Umdf.ComInterop
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         void RetrieveDeviceInstanceId(
-            [MarshalAs(UnmanagedType.LPWStr)][Out] string Buffer,
+            [MarshalAs(UnmanagedType.LPWStr)][Out] System.Text.StringBuilder Buffer,
             [In][Out] ref uint pdwSizeInChars);
 
         [PreserveSig]
@@ -82,7 +82,7 @@ namespace Umdf.ComInterop
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         void RetrieveDeviceName(
-            [MarshalAs(UnmanagedType.LPWStr), Out] string pDeviceName,
+            [MarshalAs(UnmanagedType.LPWStr), Out] System.Text.StringBuilder pDeviceName,
             [In][Out] ref uint pdwDeviceNameLength);
 
         [MethodImpl(MethodImplOptions.InternalCall)]

@@ -35,7 +35,7 @@ namespace Umdf.ComInterop
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         void RetrieveDeviceInstanceId(
-            [MarshalAs(UnmanagedType.LPWStr), Out] string Buffer,
+            [MarshalAs(UnmanagedType.LPWStr), Out] System.Text.StringBuilder Buffer,
             [In][Out] ref uint pdwSizeInChars);
 
         [MethodImpl(MethodImplOptions.InternalCall)]

@@ -32,7 +32,7 @@ namespace Umdf.ComInterop
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         void RetrieveFileName(
-            [MarshalAs(UnmanagedType.LPWStr)][Out] string pFileName,
+            [MarshalAs(UnmanagedType.LPWStr)][Out] System.Text.StringBuilder pFileName,
             [In][Out] ref uint pdwFileNameLengthInChars);
 
         [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]

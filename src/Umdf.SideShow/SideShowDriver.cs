@@ -515,17 +515,20 @@ namespace Umdf.SideShow
         /// <param name="pcApplicationIds">Output current amount of applications</param>
         void ISideShowDriver.OnGetApplicationOrder(out IntPtr ppApplicationIds, out uint pcApplicationIds)
         {
-            ppApplicationIds = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(Guid)) * _applications.Count);
-            IntPtr current = ppApplicationIds;
-
-            for (int i = 0; i < _applications.Count; i++)
+            lock (_lockObject)
             {
-                Marshal.StructureToPtr(_applications[i].Id, current, false);
+                ppApplicationIds = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(Guid)) * _applications.Count);
+                IntPtr current = ppApplicationIds;
 
-                current = new IntPtr(current.ToInt64() + Marshal.SizeOf(typeof(Guid)));
+                for (int i = 0; i < _applications.Count; i++)
+                {
+                    Marshal.StructureToPtr(_applications[i].Id, current, false);
+
+                    current = new IntPtr(current.ToInt64() + Marshal.SizeOf(typeof(Guid)));
+                }
+
+                pcApplicationIds = (uint)_applications.Count;
             }
-
-            pcApplicationIds = (uint)_applications.Count;
         }
 
         /// <summary>
@@ -560,20 +563,17 @@ namespace Umdf.SideShow
 
                 if (pbSmallIcon != null && cbSmallIcon > 0)
                 {
-                    using (System.IO.MemoryStream icon = new System.IO.MemoryStream(pbSmallIcon))
-                        smallIcon = new Bitmap(icon);
+                    smallIcon = new Bitmap(new System.IO.MemoryStream(pbSmallIcon)); // GDI+ reads the stream for as long as the bitmap lives.
                 }
 
                 if (pbMediumIcon != null && cbMediumIcon > 0)
                 {
-                    using (System.IO.MemoryStream icon = new System.IO.MemoryStream(pbMediumIcon))
-                        mediumIcon = new Bitmap(icon);
+                    mediumIcon = new Bitmap(new System.IO.MemoryStream(pbMediumIcon));
                 }
 
                 if (pbLargeIcon != null && cbLargeIcon > 0)
                 {
-                    using (System.IO.MemoryStream icon = new System.IO.MemoryStream(pbLargeIcon))
-                        largeIcon = new Bitmap(icon);
+                    largeIcon = new Bitmap(new System.IO.MemoryStream(pbLargeIcon));
                 }
 
                 SideShowApplication application = new SideShowApplication(this, ApplicationId, pcwszName, (CachePolicy)dwCachePolicy, dwOnlineOnly == 1, smallIcon, mediumIcon, largeIcon);
@@ -729,8 +729,7 @@ namespace Umdf.SideShow
 
                     if (pbImage != null && cbImage > 0)
                     {
-                        using (System.IO.MemoryStream currentImage = new System.IO.MemoryStream(pbImage))
-                            image = new Bitmap(currentImage);
+                        image = new Bitmap(new System.IO.MemoryStream(pbImage));
                     }
 
                     long t = ((long)ftExpiration.dwHighDateTime << 32) + (long)(uint)ftExpiration.dwLowDateTime;

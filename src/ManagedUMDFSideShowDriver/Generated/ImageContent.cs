@@ -45,7 +45,7 @@ namespace Umdf.SideShow.Contents
             }
 
             string path = Path.Combine(dir, Id.ToString() + "." + extension);
-            _image.Save(path);
+            _image.Save(path, _format);
         }
 
         protected internal override void DeserializeObject(BinaryReader reader)
@@ -59,10 +59,7 @@ namespace Umdf.SideShow.Contents
             int length = reader.ReadInt32();
             byte[] image = reader.ReadBytes(length);
 
-            using (MemoryStream ms = new MemoryStream(image))
-            {
-                _image = new Bitmap(ms);
-            }
+            _image = new Bitmap(new MemoryStream(image)); // GDI+ reads the stream for as long as the bitmap lives.
         }
 
         protected internal override void SerializeObject(BinaryWriter writer)

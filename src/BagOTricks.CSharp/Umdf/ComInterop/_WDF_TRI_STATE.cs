@@ -2,8 +2,8 @@ namespace Umdf.ComInterop
 {
     public enum _WDF_TRI_STATE
     {
-        WdfUseDefault,
-        WdfFalse,
-        WdfTrue,
+        WdfUseDefault = 2,
+        WdfFalse = 0,
+        WdfTrue = 1,
     }
 }

@@ -65,7 +65,7 @@ namespace Umdf.SideShow.Scf.ObjectModel
             XmlNode child = node.FirstChild;
 
             ScfTextData current = new ScfTextData();
-            current.Color = System.Drawing.Color.FromArgb(int.Parse(Color, NumberStyles.HexNumber));
+            current.Color = System.Drawing.Color.FromArgb(255, System.Drawing.Color.FromArgb(int.Parse(Color, NumberStyles.HexNumber)));
             Color parentColor = current.Color;
 
             bool done = child == null;
@@ -90,7 +90,7 @@ namespace Umdf.SideShow.Scf.ObjectModel
                 }
                 else if (child.LocalName == "clr") // Color
                 {
-                    Color newColor = System.Drawing.Color.FromArgb(int.Parse(child.Attributes["rgb"].Value, NumberStyles.HexNumber));
+                    Color newColor = System.Drawing.Color.FromArgb(255, System.Drawing.Color.FromArgb(int.Parse(child.Attributes["rgb"].Value, NumberStyles.HexNumber)));
 
                     if (current.Color != newColor) // Only flip the element if their colors are different.
                     {
@@ -119,20 +119,26 @@ namespace Umdf.SideShow.Scf.ObjectModel
                 {
                     child = child.NextSibling;
                 }
-                else if (child.ParentNode != node) // Move to parent's sibling.
+                else if (child.ParentNode != node) // Move to the sibling of the nearest ancestor that has one.
                 {
-                    child = child.ParentNode;
-                    if (child.NextSibling != null)
+                    ScfTextData next = new ScfTextData("", current.Color, current.Emphasized);
+                    do // Leave each element that ends here.
                     {
-                        _text.Add(current);
+                        child = child.ParentNode;
                         if (child.LocalName == "em")
                         {
-                            current = new ScfTextData("", current.Color, false);
+                            next.Emphasized = false;
                         }
                         else if (child.LocalName == "clr")
                         {
-                            current = new ScfTextData("", parentColor, current.Emphasized);
+                            next.Color = parentColor;
                         }
+                    }
+                    while (child.NextSibling == null && child.ParentNode != node);
+                    if (child.NextSibling != null)
+                    {
+                        _text.Add(current);
+                        current = next;
                         child = child.NextSibling;
                     }
                     else
