@@ -62,7 +62,7 @@ namespace Umdf.SideShow.Tests
             }
         }
 
-        static void WaitFor(Func<bool> condition)
+        internal static void WaitFor(Func<bool> condition)
         {
             DateTime end = DateTime.Now.AddSeconds(10);
             while (!condition())
@@ -105,15 +105,15 @@ namespace Umdf.SideShow.Tests
             SideShowEndpoint endpoint = ConnectAndGetMail();
             List<Content> added = new List<Content>();
             List<Content> removed = new List<Content>();
-            endpoint.ContentAdded += delegate(object sender, ContentEventArgs e) { added.Add(e.Content); };
-            endpoint.ContentRemoved += delegate(object sender, ContentEventArgs e) { removed.Add(e.Content); };
+            endpoint.ContentAdded += delegate(object sender, ContentEventArgs e) { lock (added) { added.Add(e.Content); } };
+            endpoint.ContentRemoved += delegate(object sender, ContentEventArgs e) { lock (removed) { removed.Add(e.Content); } };
 
             _windows.AddContent(Mail, 2, ContentTests.PngBytes(32, 24));
-            WaitFor(delegate { return added.Count == 1; });
+            WaitFor(delegate { lock (added) { return added.Count == 1; } });
             Assert.Equal(24, ((ImageContent)added[0]).Image.Height);
 
             _windows.Execute("remove-content " + Mail + " 2");
-            WaitFor(delegate { return removed.Count == 1; });
+            WaitFor(delegate { lock (removed) { return removed.Count == 1; } });
             Assert.Equal(2u, removed[0].Id);
             Assert.Null(endpoint.GetContent(2));
 

@@ -99,7 +99,7 @@ namespace Umdf.SideShow.Tests
             _host.Stop();
             _stopped = true;
 
-            Assert.False(CanConnect());
+            ClientTests.WaitFor(delegate { return !CanConnect(); }); // Mono may close the listening socket just after Stop returns.
             Assert.Null(_host.Device.ClassExtension);
         }
 
