@@ -19,24 +19,4 @@ namespace Umdf.ComInterop
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         void OnDeinitialize([In, MarshalAs(UnmanagedType.Interface)] IWDFDriver pWdfDriver);
     }
-
-    [ComImport]
-    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [Guid("35C5F79C-6D81-4819-AA64-D6A8939D94D6")]
-    [TypeLibType(TypeLibTypeFlags.FRestricted)]
-    public interface IFileCallbackCleanup
-    {
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        void OnCleanupFile([In, MarshalAs(UnmanagedType.Interface)] IWDFFile pWdfFileObject);
-    }
-
-    [ComImport]
-    [TypeLibType(TypeLibTypeFlags.FRestricted)]
-    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [Guid("C28FD731-F3F1-4573-97DC-620F72D013A6")]
-    public interface IFileCallbackClose
-    {
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        void OnCloseFile([In, MarshalAs(UnmanagedType.Interface)] IWDFFile pWdfFileObject);
-    }
 }
