@@ -6,9 +6,9 @@ using System.Runtime.InteropServices.ComTypes;
 namespace Umdf.ComInterop
 {
     [ComImport]
-    [InterfaceType(1)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("D657FE45-460A-49C3-8219-766AE8032A80")]
-    [TypeLibType(512)]
+    [TypeLibType(TypeLibTypeFlags.FRestricted)]
     public interface IWDFDevice : IWDFObject
     {
         [MethodImpl(MethodImplOptions.InternalCall)]

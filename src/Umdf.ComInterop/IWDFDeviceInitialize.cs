@@ -5,9 +5,9 @@ using System.Runtime.InteropServices;
 namespace Umdf.ComInterop
 {
     [ComImport]
-    [InterfaceType(1)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("74CC381C-0871-43C1-878B-3F7C9D16933D")]
-    [TypeLibType(512)]
+    [TypeLibType(TypeLibTypeFlags.FRestricted)]
     public interface IWDFDeviceInitialize
     {
         [MethodImpl(MethodImplOptions.InternalCall)]

@@ -7,8 +7,8 @@ namespace Umdf.ComInterop
 {
     [ComImport]
     [Guid("AD368EBE-4139-43E3-A875-69B266A9139C")]
-    [TypeLibType(512)]
-    [InterfaceType(1)]
+    [TypeLibType(TypeLibTypeFlags.FRestricted)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IWDFDriver : IWDFObject
     {
         [MethodImpl(MethodImplOptions.InternalCall)]

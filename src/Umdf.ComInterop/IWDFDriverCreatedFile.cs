@@ -7,8 +7,8 @@ namespace Umdf.ComInterop
 {
     [ComImport]
     [Guid("B7615D26-494B-47A6-B4CF-0271BCC3DA4B")]
-    [InterfaceType(1)]
-    [TypeLibType(512)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [TypeLibType(TypeLibTypeFlags.FRestricted)]
     public interface IWDFDriverCreatedFile : IWDFFile, IWDFObject
     {
         [MethodImpl(MethodImplOptions.InternalCall)]

@@ -6,9 +6,9 @@ using System.Runtime.InteropServices.ComTypes;
 namespace Umdf.ComInterop
 {
     [ComImport]
-    [InterfaceType(1)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("CC8FE04B-FE8B-4245-AFD6-C31BC830C791")]
-    [TypeLibType(512)]
+    [TypeLibType(TypeLibTypeFlags.FRestricted)]
     public interface IWDFFile : IWDFObject
     {
         [MethodImpl(MethodImplOptions.InternalCall)]

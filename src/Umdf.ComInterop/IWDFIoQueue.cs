@@ -5,9 +5,9 @@ using System.Runtime.InteropServices;
 namespace Umdf.ComInterop
 {
     [ComImport]
-    [InterfaceType(1)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("AE1162B9-8B11-4714-993D-93DC48CC9E8A")]
-    [TypeLibType(512)]
+    [TypeLibType(TypeLibTypeFlags.FRestricted)]
     public interface IWDFIoQueue : IWDFObject
     {
         [MethodImpl(MethodImplOptions.InternalCall)]

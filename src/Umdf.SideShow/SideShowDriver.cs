@@ -823,7 +823,7 @@ namespace Umdf.SideShow
             }
             else
             {
-                Marshal.ThrowExceptionForHR(unchecked((int)0x80070057));
+                Marshal.ThrowExceptionForHR(ComHResults.E_INVALIDARG);
             }
             return Initialize();
         }

@@ -34,7 +34,7 @@ namespace Umdf.SideShow
                                       uint OutputBufferSizeInBytes)
         {
             uint output = 0;
-            int hr = 0;
+            int hr = ComHResults.S_OK;
 
             // If this request is for us...
             if (NativeMethods.IsWpdIoCtl(ControlCode))
@@ -74,7 +74,7 @@ namespace Umdf.SideShow
                                  IWDFIoRequest pWdfRequest,
                                  IWDFFile pWdfFileObject)
         {
-            pWdfRequest.Complete(0);
+            pWdfRequest.Complete(ComHResults.S_OK);
         }
 
         #endregion

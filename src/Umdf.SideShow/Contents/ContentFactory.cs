@@ -1,6 +1,7 @@
 using System.Text;
 using System.IO;
 using System.Xml;
+using Umdf.ComInterop;
 using Umdf.SideShow.Scf.Contents;
 
 namespace Umdf.SideShow.Contents
@@ -9,7 +10,7 @@ namespace Umdf.SideShow.Contents
     {
         public static Content Create(uint id, byte[] data)
         {
-            if (id == 0)
+            if (id == SideShowConstants.CONTENT_ID_GLANCE)
             {
                 // the initial Glance page is always content '0'
                 string text = Encoding.UTF8.GetString(data);

@@ -1,4 +1,5 @@
 using System.IO;
+using Umdf.ComInterop;
 
 namespace Umdf.SideShow.Contents
 {
@@ -12,7 +13,7 @@ namespace Umdf.SideShow.Contents
         }
 
         public GlanceContent(string text) :
-            base(0)
+            base(SideShowConstants.CONTENT_ID_GLANCE)
         {
             _text = text;
         }

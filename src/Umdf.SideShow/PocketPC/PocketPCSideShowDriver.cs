@@ -11,7 +11,7 @@ namespace Umdf.SideShow.PocketPC
     /// PocketPC SideShowDriver
     /// </summary>
     [SideShowDeviceMetadata("PocketPC", "Example Developers", "1.0")]
-    [SideShowSupportedEndpoint("A9A5353F-2D4B-47ce-93EE-759F3A7DDA4F")]
+    [SideShowSupportedEndpoint(SideShowEndpoint.ScfFormat)]
     public class PocketPCSideShowDriver : SideShowDriver, ICallbackChannel
     {
         private const int TCP_LISTEN_PORT = 14000;

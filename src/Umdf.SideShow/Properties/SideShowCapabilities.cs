@@ -1,11 +1,12 @@
 using System;
+using Umdf.ComInterop;
 
 namespace Umdf.SideShow.Properties
 {
     /// <summary>
     /// Exposes the MaxBitsPerPixel property to COM. 
     /// </summary>
-    [PropertyId("8ABC88A8-857B-4ad7-A35A-B5942F492B99", 5)]
+    [PropertyId(SideShowConstants.DeviceCapabilityPropertiesFormatId, 5)]
     public class ColorDepthCapability : DeviceCapability<UInt16>
     {
         public ColorDepthCapability(ushort depth)
@@ -17,7 +18,7 @@ namespace Umdf.SideShow.Properties
     /// <summary>
     /// Exposes the ColorType property to COM.
     /// </summary>
-    [PropertyId("8ABC88A8-857B-4ad7-A35A-B5942F492B99", 6)]
+    [PropertyId(SideShowConstants.DeviceCapabilityPropertiesFormatId, 6)]
     public class ColorTypeCapability : DeviceCapability<SideShowColorType>
     {
         public ColorTypeCapability(SideShowColorType value)
@@ -27,7 +28,7 @@ namespace Umdf.SideShow.Properties
    /// <summary>
     /// Exposes the SupportedImageFormats property to COM.
     /// </summary>
-    [PropertyId("8ABC88A8-857B-4ad7-A35A-B5942F492B99", 14)]
+    [PropertyId(SideShowConstants.DeviceCapabilityPropertiesFormatId, 14)]
     public class SupportedImageFormatsCapability : DeviceCapability<String>
     {
         public SupportedImageFormatsCapability(string value)
@@ -39,7 +40,7 @@ namespace Umdf.SideShow.Properties
     /// <summary>
     /// Exposes the SupportedLanguages property to COM.
     /// </summary>
-    [PropertyId("8ABC88A8-857B-4ad7-A35A-B5942F492B99", 8)]
+    [PropertyId(SideShowConstants.DeviceCapabilityPropertiesFormatId, 8)]
     public class SupportedLanguagesCapability : DeviceCapability<String>
     {
         public SupportedLanguagesCapability(string value)
@@ -51,7 +52,7 @@ namespace Umdf.SideShow.Properties
     /// <summary>
     /// Exposes the ScreenWidth property to COM.
     /// </summary>
-    [PropertyId("8ABC88A8-857B-4ad7-A35A-B5942F492B99", 3)]
+    [PropertyId(SideShowConstants.DeviceCapabilityPropertiesFormatId, 3)]
     public class ScreenWidthCapability : DeviceCapability<UInt16>
     {
         public ScreenWidthCapability(ushort value)
@@ -63,7 +64,7 @@ namespace Umdf.SideShow.Properties
     /// <summary>
     /// Exposes the ClientAreaHeight property to COM.
     /// </summary>
-    [PropertyId("8ABC88A8-857B-4ad7-A35A-B5942F492B99", 16)]
+    [PropertyId(SideShowConstants.DeviceCapabilityPropertiesFormatId, 16)]
     public class ClientAreaHeightCapability : DeviceCapability<UInt16>
     {
         public ClientAreaHeightCapability(ushort value)
