@@ -335,7 +335,7 @@ namespace Umdf.SideShow
         void ISideShowDriver.OnSetTime(System.Runtime.InteropServices.ComTypes.FILETIME FileTime)
         {
             long filetime = ((long)FileTime.dwHighDateTime << 32) + (long)(uint)FileTime.dwLowDateTime;
-            _time = DateTime.FromFileTime((long)filetime);
+            _time = DateTime.FromFileTime(filetime);
         }
 
         /// <summary>

@@ -146,8 +146,7 @@ namespace Umdf.SideShow
         {
             base.DeserializeObject(reader);
 
-            byte[] bytes = reader.ReadBytes(16);
-            _id = new Guid(bytes);
+            _id = new Guid(reader.ReadBytes(16));
 
             int count = reader.ReadInt32();
             _content = new Dictionary<uint, Content>();

@@ -52,9 +52,7 @@ namespace Umdf.SideShow.Contents
         {
             base.DeserializeObject(reader);
 
-            byte[] id = reader.ReadBytes(16);
-            Guid format = new Guid(id);
-            _format = new ImageFormat(format);
+            _format = new ImageFormat(new Guid(reader.ReadBytes(16)));
 
             int length = reader.ReadInt32();
             byte[] image = reader.ReadBytes(length);

@@ -25,9 +25,6 @@ namespace Umdf.SideShow.PocketPC
         /// <returns>True if initialization succeeded</returns>
         protected override bool Initialize()
         {
-            IPHostEntry host = Dns.GetHostEntry(Dns.GetHostName());
-            IPAddress internalIp = IPAddress.Parse("127.0.0.1");
-
             _listener = new TcpListener(IPAddress.Any, TCP_LISTEN_PORT);
             _listener.Start();
 

@@ -16,7 +16,6 @@ namespace Umdf.SideShow.Properties
         public DataCacheCapability(bool value)
             : base(value)
         {
-            ;
         }
     }
 }

@@ -16,7 +16,6 @@ namespace Umdf.SideShow.Properties
         public ScreenHeightCapability(UInt16 value)
             : base(value)
         {
-            ;
         }
     }
 }

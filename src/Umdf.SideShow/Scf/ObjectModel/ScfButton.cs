@@ -44,7 +44,7 @@ namespace Umdf.SideShow.Scf.ObjectModel
             base.SerializeObject(writer);
 
             writer.Write((int)_key);
-            writer.Write((uint)_targetId);
+            writer.Write(_targetId);
         }
 
         protected internal override void DeserializeObject(BinaryReader reader)

@@ -68,11 +68,11 @@ namespace Umdf.SideShow.Scf.ObjectModel
             base.SerializeObject(writer);
             writer.Write((int)_selectAction);
 
-            writer.Write((int)Children.Count);
+            writer.Write(Children.Count);
 
             foreach (ScfObject o in Children)
             {
-                writer.Write((string)o.GetType().FullName);
+                writer.Write(o.GetType().FullName);
                 o.SerializeObject(writer);
             }
         }

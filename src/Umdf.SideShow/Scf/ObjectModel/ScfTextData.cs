@@ -14,7 +14,6 @@ namespace Umdf.SideShow.Scf.ObjectModel
 
         public ScfTextData()
         {
-            ;
         }
 
         public ScfTextData(String text, Color color, bool emphasized)
@@ -80,10 +79,10 @@ namespace Umdf.SideShow.Scf.ObjectModel
         protected internal override void SerializeObject(BinaryWriter writer)
         {
             base.SerializeObject(writer);
-            writer.Write((string)_text);
-            writer.Write((int)_color.ToArgb());
-            writer.Write((bool)_emphasized);
-            writer.Write((bool)_lineBreak);
+            writer.Write(_text);
+            writer.Write(_color.ToArgb());
+            writer.Write(_emphasized);
+            writer.Write(_lineBreak);
         }
 
         protected internal override void DeserializeObject(BinaryReader reader)
