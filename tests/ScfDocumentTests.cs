@@ -54,7 +54,7 @@ namespace Umdf.SideShow.Tests
             Assert.Equal(4, content.Children.Count);
 
             ScfText text = Assert.IsType<ScfText>(content.Children[0]);
-            Assert.Equal(ScfAlignment.Center, text.Aligment);
+            Assert.Equal(ScfAlignment.Center, text.Alignment);
             Assert.True(text.Wrap);
             Assert.Equal("Plain ", text.Text[0].Text);
             Assert.False(text.Text[0].Emphasized);

@@ -33,19 +33,19 @@ namespace Umdf.SideShow
             _device = new T();
             _device.Initialize(pWdfDeviceInit);
 
-            IWDFDevice devices;
-            pWdfDriver.CreateDevice(pWdfDeviceInit, _device, out devices);
+            IWDFDevice wdfDevice;
+            pWdfDriver.CreateDevice(pWdfDeviceInit, _device, out wdfDevice);
 
             // Create Queue Object.
-            SideShowQueue<T,R> queState = new SideShowQueue<T,R>(_device);
+            SideShowQueue<T,R> queue = new SideShowQueue<T,R>(_device);
 
-            IWDFIoQueue queueHndle;
-            devices.CreateIoQueue(queState,
+            IWDFIoQueue wdfQueue;
+            wdfDevice.CreateIoQueue(queue,
                                         1,
                                         _WDF_IO_QUEUE_DISPATCH_TYPE.WdfIoQueueDispatchSequential,
                                         1,
                                         0,
-                                        out queueHndle);
+                                        out wdfQueue);
 
         }
         public void OnInitialize(IWDFDriver pWdfDriver)

@@ -195,9 +195,9 @@ namespace Umdf.SideShow
             _onlineOnly = reader.ReadBoolean();
 
             // How many endpoints are we expecting
-            numBytes = reader.ReadInt32();
+            int endpointCount = reader.ReadInt32();
             _endpoints = new Dictionary<Guid, SideShowEndpoint>();
-            for (int i = 0; i < numBytes; ++i)
+            for (int i = 0; i < endpointCount; ++i)
             {
                 SideShowEndpoint endpoint = new SideShowEndpoint(reader);
                 _endpoints.Add(endpoint.Id, endpoint);

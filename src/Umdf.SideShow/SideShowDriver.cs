@@ -267,7 +267,7 @@ namespace Umdf.SideShow
         {
         }
 
-        protected virtual void OnRemoveContent(SideShowApplication application, SideShowEndpoint sideShowEndpoint, Content newContent)
+        protected virtual void OnRemoveContent(SideShowApplication application, SideShowEndpoint sideShowEndpoint, Content removedContent)
         {
         }
 

@@ -38,8 +38,8 @@ namespace Umdf.SideShow.Events
         {
             if (type.IsDefined(typeof(EventIdAttribute), true))
             {
-                EventIdAttribute sce = ((EventIdAttribute)type.GetCustomAttributes(typeof(EventIdAttribute), true)[0]);
-                return sce.Value;
+                EventIdAttribute attribute = ((EventIdAttribute)type.GetCustomAttributes(typeof(EventIdAttribute), true)[0]);
+                return attribute.Value;
             }
             else
                 throw new ArgumentException(

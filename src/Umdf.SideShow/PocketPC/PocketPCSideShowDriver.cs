@@ -89,13 +89,13 @@ namespace Umdf.SideShow.PocketPC
         /// </summary>
         /// <param name="application">Application where content is removed from</param>
         /// <param name="sideShowEndpoint">Endpoint where content is removed from</param>
-        /// <param name="newContent">Removed content</param>
-        protected override void OnRemoveContent(SideShowApplication application, SideShowEndpoint sideShowEndpoint, Content newContent)
+        /// <param name="removedContent">Removed content</param>
+        protected override void OnRemoveContent(SideShowApplication application, SideShowEndpoint sideShowEndpoint, Content removedContent)
         {
-            base.OnRemoveContent(application, sideShowEndpoint, newContent);
+            base.OnRemoveContent(application, sideShowEndpoint, removedContent);
 
             if (_channel != null)
-                _channel.RemoveContent(application.Id, sideShowEndpoint.Id, newContent.Id);
+                _channel.RemoveContent(application.Id, sideShowEndpoint.Id, removedContent.Id);
         }
 
         /// <summary>

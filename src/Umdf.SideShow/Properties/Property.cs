@@ -33,9 +33,9 @@ namespace Umdf.SideShow.Properties
         {
             if (type.IsDefined(typeof(PropertyIdAttribute), true))
             {
-                PropertyIdAttribute sde = ((PropertyIdAttribute)type.GetCustomAttributes(typeof(PropertyIdAttribute), true)[0]);
-                pid = sde.Pid;
-                return sde.FormatId;
+                PropertyIdAttribute attribute = ((PropertyIdAttribute)type.GetCustomAttributes(typeof(PropertyIdAttribute), true)[0]);
+                pid = attribute.Pid;
+                return attribute.FormatId;
             }
             else
                 throw new ArgumentException(

@@ -20,7 +20,7 @@ namespace Umdf.SideShow.Scf.ObjectModel
         /// <summary>
         /// Gets or sets a value that specifies the alignment of text.
         /// </summary>
-        public ScfAlignment Aligment { get { return _alignment; } set { _alignment = value; } }
+        public ScfAlignment Alignment { get { return _alignment; } set { _alignment = value; } }
         /// <summary>
         /// Gets or sets a value indicating whether to automatically wrap the text within the parent container.
         /// </summary>
